@@ -1,0 +1,14 @@
+using Diploma.Model;
+
+namespace Diploma.MessageInfrastructure
+{
+    /// <summary>
+    /// Message payload that hands a data service to a dialog.
+    /// </summary>
+    public class DialogMessageCommunicator
+    {
+            #region Свойства
+            public IDataService Srp { get; set; }
+            #endregion
+    }
+}

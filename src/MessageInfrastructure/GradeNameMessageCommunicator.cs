@@ -1,0 +1,14 @@
+using Diploma.Model;
+
+namespace Diploma.MessageInfrastructure
+{
+    /// <summary>
+    /// Message payload that passes a subject-name lookup entry.
+    /// </summary>
+    public class GradeNameMessageCommunicator
+    {
+        #region Свойства
+        public GradeName Spl { get; set; }
+        #endregion
+    }
+}

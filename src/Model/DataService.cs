@@ -1,0 +1,200 @@
+using System;
+
+using System.Collections.ObjectModel;
+using System.Data.Entity;
+using System.Data.Entity.ModelConfiguration.Conventions;
+using Diploma.Migrations;
+
+namespace Diploma.Model
+{
+    /// <summary>
+    /// One context lives as long as the service. Entities it returns stay tracked, so edits to them
+    /// are saved by any later SaveChanges.
+    /// </summary>
+    public class DataService : IDataService
+    {
+        DiplomContext context;
+        public DataService()
+        {
+            // Migrates the database to the latest migration when the context is first used.
+            Database.SetInitializer(new MigrateDatabaseToLatestVersion<DiplomContext, Configuration>());
+            context = new DiplomContext();
+        }
+
+        public ObservableCollection<Diplom> GetDiploms()
+        {
+            ObservableCollection<Diplom> observableDpl = new ObservableCollection<Diplom>();
+            foreach (Diplom dpl in context.Diploms)
+            {
+                observableDpl.Add(dpl);
+            }
+            return observableDpl;
+        }
+
+        public int CreateDiplom(Diplom dpl)
+        {
+            context.Diploms.Add(dpl);
+            context.SaveChanges();
+            return dpl.Id;
+        }
+
+        /// <summary>
+        /// Relies on the tracked changes to dpl and saves every pending change in the context. Any
+        /// failure returns 0.
+        /// </summary>
+        public int UpdateDiplom(Diplom dpl)
+        {
+            try
+            {
+                context.SaveChanges();                
+                return dpl.Id;
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+
+        public int DeleteCourse(Course course)
+        {
+            context.Courses.Remove(course);
+            context.SaveChanges();
+
+            return 0;
+        }
+
+        public int DeleteGrade(Grade grade)
+        {
+            context.Grades.Remove(grade);
+            context.SaveChanges();
+
+            return 0;
+        }
+
+        public int DeleteEducationPractice(EducationPractice educationPractice)
+        {
+            context.EducationPractices.Remove(educationPractice);
+            context.SaveChanges();
+
+            return 0;
+        }
+
+        public int DeleteInternship(Internship internship)
+        {
+            context.Internships.Remove(internship);
+            context.SaveChanges();
+
+            return 0;
+        }
+        /// <summary>
+        /// Child rows are removed before the diploma, and everything is committed in one
+        /// SaveChanges.
+        /// </summary>
+        public int DeleteDiplom(Diplom dpl)
+        {
+
+            context.Courses.RemoveRange(dpl.Courses);
+            context.Grades.RemoveRange(dpl.Grades);
+            context.EducationPractices.RemoveRange(dpl.EducationPractices);
+            context.Internships.RemoveRange(dpl.Internships);
+
+            context.Diploms.Remove(dpl);
+            context.SaveChanges();
+
+            return 0;
+        }
+        public ObservableCollection<GradeName> GetGradeNames()
+        {
+            ObservableCollection<GradeName> observableSpl = new ObservableCollection<GradeName>();
+            foreach (GradeName spl in context.GradeNames)
+            {
+                observableSpl.Add(spl);
+            }
+            return observableSpl;
+        }
+        /// <summary>
+        /// Returns an empty string when no name has the id. This scans every grade name.
+        /// </summary>
+        public string GetGradeNameById(int id)
+        {
+            string spl_s = "";
+            foreach (GradeName spl in context.GradeNames)
+            {
+                if (id == spl.Id)
+                {
+                    spl_s = spl.Name;
+                    break;
+                }
+            }
+            return spl_s;
+        }
+        /// <summary>
+        /// Returns 0 on any save error. Callers treat 0 as "not stored".
+        /// </summary>
+        public int CreateGradeName(GradeName spl)
+        {
+            try
+            {
+                context.GradeNames.Add(spl);
+                context.SaveChanges();
+                return spl.Id;
+            }
+            catch (Exception)
+            {
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// Saves all pending changes in the context, not only spl.
+        /// </summary>
+        public int UpdateGradeName(GradeName spl)
+        {
+            context.SaveChanges();
+            return spl.Id;
+        }
+
+        public int DeleteGradeName(GradeName spl)
+        {
+            context.GradeNames.Remove(spl);
+            context.SaveChanges();
+
+            return 0;
+        }
+
+
+        public ObservableCollection<CourseName> GetCourseNames()
+        {
+            ObservableCollection<CourseName> observableCrs = new ObservableCollection<CourseName>();
+            foreach (CourseName spl in context.CourseNames)
+            {
+                observableCrs.Add(spl);
+            }
+            return observableCrs;
+        }
+
+        public int CreateCourseName(CourseName spl)
+        {
+            context.CourseNames.Add(spl);
+            context.SaveChanges();
+            return spl.Id;
+        }
+
+        public int UpdateCourseName(CourseName spl)
+        {
+            context.SaveChanges();
+            return spl.Id;
+        }
+
+        public int DeleteCourseName(CourseName spl)
+        {
+            context.CourseNames.Remove(spl);
+            context.SaveChanges();
+
+            return 0;
+        }
+
+
+    }
+
+}
