@@ -129,7 +129,8 @@ namespace Diploma.Model
             return spl_s;
         }
         /// <summary>
-        /// Returns 0 on any save error. Callers treat 0 as "not stored".
+        /// Returns 0 on any save error. Callers treat 0 as "not stored", so the failed name is
+        /// taken out of the context again and later saves are not held up by it.
         /// </summary>
         public int CreateGradeName(GradeName spl)
         {
@@ -141,6 +142,7 @@ namespace Diploma.Model
             }
             catch (Exception)
             {
+                context.GradeNames.Remove(spl);
                 return 0;
             }
         }

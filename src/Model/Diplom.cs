@@ -9,7 +9,7 @@ namespace Diploma.Model
     /// <summary>
     /// One diploma record. Field meanings are given in the comments beside the short names.
     /// </summary>
-    public class Diplom
+    public partial class Diplom
     {
         /// <summary>
         /// The collections start empty so a new diploma can take children without null checks.
@@ -59,7 +59,7 @@ namespace Diploma.Model
         [MaxLength(640)]
         public string F2 { get; set; }  //профессия или специальность, с которой связана деятельность
         
-        public DateTime F8 { get; set; } //дата выдачи удостоверения
+        public DateTime? F8 { get; set; } //дата выдачи удостоверения
         [MaxLength(160)]
         public string F9 { get; set; }  // страница 3
         [MaxLength(80)]

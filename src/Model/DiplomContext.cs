@@ -51,12 +51,16 @@ namespace Diploma.Model
           System.Data.Entity.CreateDatabaseIfNotExists<DiplomContext> 
         {
             /// <summary>
-            /// Runs on every context start-up. Only the ALTER statement is executed, and any
-            /// exception it throws is discarded, so start-up continues whether or not column D10
-            /// already exists.
+            /// Runs on every context start-up. The CREATE TABLE IF NOT EXISTS statements make the
+            /// tables of a new database, then the ALTER statement runs, and any exception it throws
+            /// is discarded, so start-up continues whether or not column D10 already exists.
             /// </summary>
             public override void InitializeDatabase(DiplomContext context)
             {
+                foreach (string sql in new[] { _createSql1, _createSql2, _createSql3, _createSql4, _createSql5, _createSql6, _createSql7 })
+                {
+                  context.Database.ExecuteSqlCommand(sql);
+                }
                 try
                 {
                   context.Database.ExecuteSqlCommand(_createSql8);
