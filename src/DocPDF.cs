@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -98,7 +98,7 @@ namespace Diploma
                     {
                         AddLine(block, s, _settings.FntText, _settings.FntTextSize);
                     }
-                    List<CourseName> names = _serviceProxy.GetCourseNames().ToList();
+                    ObservableCollection<CourseName> names = _serviceProxy.GetCourseNames();
                     foreach (Course co in _dipl.Courses)
                     {
                         AddRow(block, names.FirstOrDefault(n => n.Id == co.NameId)?.Name, Mark(co.MarkId));
