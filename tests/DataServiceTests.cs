@@ -43,6 +43,14 @@ namespace Diploma.Tests
             {
                 Assert.Equal(0L, RowsOf(table, id));
             }
+
+            // read back by another service, with its rows not loaded yet
+            Diplom listed = new Diplom { D1 = "Сидоров", D2 = "2002", D4 = "DEL-" + Guid.NewGuid(), D9 = "нет" };
+            listed.Grades.Add(new Grade { NameId = 1, MarkId = 4 });
+            id = ds.CreateDiplom(listed);
+            other.DeleteDiplom(other.GetDiploms().Single(e => e.Id == id));
+            Assert.DoesNotContain(new DataService().GetDiploms(), e => e.Id == id);
+            Assert.Equal(0L, RowsOf("Grades", id));
         }
 
         [Fact]
@@ -69,6 +77,8 @@ namespace Diploma.Tests
         public void CourseNamesAreCreatedListedRenamedAndDeleted()
         {
             DataService ds = new DataService();
+            Assert.Equal(0, ds.CreateCourseName(new CourseName { Name = "" }));
+
             CourseName cn = new CourseName { Name = "Сварщик" };
             int id = ds.CreateCourseName(cn);
 

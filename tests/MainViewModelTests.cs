@@ -44,6 +44,14 @@ namespace Diploma.Tests
         [Fact]
         public void SaveStoresTheDiplomaWithAllRowsAndStartsANewRecord()
         {
+            Diplom tooLong = Filled("S-" + Guid.NewGuid());
+            tooLong.F16 = "отлично";
+            _vm.Dipl = tooLong;
+            _vm.SaveCommand.Execute(tooLong);
+            Assert.Equal(0, tooLong.Id);
+            Assert.DoesNotContain(tooLong, _vm.Diploms);
+            Assert.Equal(3, _vm.Dipl.Grades.Count);
+
             Diplom d = SaveNew("S-" + Guid.NewGuid());
 
             Assert.NotEqual(0, d.Id);
@@ -120,7 +128,11 @@ namespace Diploma.Tests
             int id = SaveNew("U-" + Guid.NewGuid()).Id;
             Diplom opened = _vm.Diploms.Single(e => e.Id == id);
             _vm.Dipl = opened;
+            opened.F16 = "отлично";
+            _vm.SaveCommand.Execute(opened);
+            Assert.Null(Stored(id).F16);
 
+            _vm.Dipl = opened;
             opened.D5 = "Другой колледж";
             opened.Grades.Add(new Grade { NameId = 9, NbHours = "10", MarkId = (int)MarkType.x });
             _vm.SaveCommand.Execute(opened);
@@ -128,6 +140,18 @@ namespace Diploma.Tests
             Diplom back = Stored(id);
             Assert.Equal("Другой колледж", back.D5);
             Assert.Equal(4, back.Grades.Count);
+        }
+
+        [Fact]
+        public void EachViewModelKeepsItsOwnDisplayName()
+        {
+            MainViewModel other = new MainViewModel(new DataService());
+            _vm.SetName("Главное окно");
+            other.SetName("Параметры");
+            other.Cleanup();
+
+            Assert.Equal("Главное окно", _vm.DisplayName());
+            Assert.Equal("Параметры", other.DisplayName());
         }
 
         [Fact]

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 using System.Collections.ObjectModel;
 using System.Data.Entity;
+using System.Data.Entity.Infrastructure;
 using System.Data.Entity.ModelConfiguration.Conventions;
 using Diploma.Migrations;
 
@@ -31,16 +34,36 @@ namespace Diploma.Model
             return observableDpl;
         }
 
+        /// <summary>
+        /// Returns 0 when the diploma cannot be stored; it is then not left pending in the context.
+        /// </summary>
         public int CreateDiplom(Diplom dpl)
         {
-            context.Diploms.Add(dpl);
-            context.SaveChanges();
-            return dpl.Id;
+            try
+            {
+                context.Diploms.Add(dpl);
+                context.SaveChanges();
+                return dpl.Id;
+            }
+            catch (Exception)
+            {
+                // Leaving the context takes the rows out of the diploma, so they are put back.
+                List<Grade> grades = dpl.Grades.ToList();
+                List<Course> courses = dpl.Courses.ToList();
+                List<EducationPractice> practices = dpl.EducationPractices.ToList();
+                List<Internship> internships = dpl.Internships.ToList();
+                UndoChanges();
+                grades.ForEach(dpl.Grades.Add);
+                courses.ForEach(dpl.Courses.Add);
+                practices.ForEach(dpl.EducationPractices.Add);
+                internships.ForEach(dpl.Internships.Add);
+                return 0;
+            }
         }
 
         /// <summary>
         /// Relies on the tracked changes to dpl and saves every pending change in the context. Any
-        /// failure returns 0.
+        /// failure returns 0, and the changes that failed are taken back.
         /// </summary>
         public int UpdateDiplom(Diplom dpl)
         {
@@ -51,7 +74,21 @@ namespace Diploma.Model
             }
             catch (Exception)
             {
+                UndoChanges();
                 return 0;
+            }
+        }
+
+        /// <summary>
+        /// Takes back what a failed save left pending in the context: new entities leave it, and
+        /// changed ones are read again from the database.
+        /// </summary>
+        private void UndoChanges()
+        {
+            foreach (DbEntityEntry entry in context.ChangeTracker.Entries().ToList())
+            {
+                if (entry.State == EntityState.Added) entry.State = EntityState.Detached;
+                else if (entry.State != EntityState.Unchanged) entry.Reload();
             }
         }
 
@@ -175,11 +212,23 @@ namespace Diploma.Model
             return observableCrs;
         }
 
+        /// <summary>
+        /// Returns 0 on any save error, as CreateGradeName does, and takes the failed name out of
+        /// the context again.
+        /// </summary>
         public int CreateCourseName(CourseName spl)
         {
-            context.CourseNames.Add(spl);
-            context.SaveChanges();
-            return spl.Id;
+            try
+            {
+                context.CourseNames.Add(spl);
+                context.SaveChanges();
+                return spl.Id;
+            }
+            catch (Exception)
+            {
+                context.CourseNames.Remove(spl);
+                return 0;
+            }
         }
 
         public int UpdateCourseName(CourseName spl)

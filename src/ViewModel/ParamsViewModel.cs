@@ -188,7 +188,7 @@ namespace Diploma.ViewModel
             crs.Name = NewCourseNameString;
             CourseNameObj = crs;
 
-            // CreateCourseName has no catch, so a save error propagates from this command.
+            // CreateCourseName returns 0 when saving fails, and then the name is left out of the list.
             crs.Id = Proxy.CreateCourseName(crs);
 
             if (crs.Id != 0) CourseNames.Add(CourseNameObj);
@@ -707,8 +707,7 @@ namespace Diploma.ViewModel
             Proxy = new DataService();
             ReceiveDataService();
 
-            // The name is stored in a static field shared by all view models, so the last caller
-            // wins.
+            // The name is kept for this view model alone.
             this.SetName("Параметры");
 
             GradeNames = new ObservableCollection<Diploma.Model.GradeName>();

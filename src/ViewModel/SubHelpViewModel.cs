@@ -14,8 +14,19 @@ namespace Diploma.ViewModel
 
             // The path is relative to the current directory. A missing file throws from the
             // constructor.
-            XpsDocument doc = new XpsDocument("Help.xps", System.IO.FileAccess.Read);
-            XpsDoc = doc.GetFixedDocumentSequence();
+            _doc = new XpsDocument("Help.xps", System.IO.FileAccess.Read);
+            XpsDoc = _doc.GetFixedDocumentSequence();
+        }
+
+        private readonly XpsDocument _doc;
+
+        /// <summary>
+        /// The dialog calls this when it closes; the help file is then released.
+        /// </summary>
+        public override void Cleanup()
+        {
+            _doc.Close();
+            base.Cleanup();
         }
 
         private IDocumentPaginatorSource _xpsDoc;

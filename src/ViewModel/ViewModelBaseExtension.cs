@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using GalaSoft.MvvmLight;
 
 namespace Diploma.ViewModel
@@ -5,19 +6,19 @@ namespace Diploma.ViewModel
     public static class ViewModelBaseExtension
     {
         /// <summary>
-        /// One static value serves every view model. SetName overwrites it no matter which instance
-        /// is passed.
+        /// Each view model keeps the name that SetName gave it; the entry goes with the view model.
         /// </summary>
-        public static string _Name;
+        public static readonly ConditionalWeakTable<ViewModelBase, string> _Name = new ConditionalWeakTable<ViewModelBase, string>();
 
         public static void SetName(this ViewModelBase vmb, string str)
         {
-            _Name = str;
+            _Name.Remove(vmb);
+            _Name.Add(vmb, str);
         }
 
         public static string DisplayName(this ViewModelBase vmb)
         {
-            return _Name;
+            return _Name.TryGetValue(vmb, out string name) ? name : null;
         }
       
     }
