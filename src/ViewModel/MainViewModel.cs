@@ -136,7 +136,7 @@ namespace Diploma.ViewModel
       TabSelectionChangedCommand = new RelayCommand<object>(SetCurrentTab);
       ReceiveDiplom();
       ReceiveGrades();
-      ReceveGradeNameInformChange();
+      ReceiveGradeNameInformChange();
     }
     /// <summary>
     /// The parameter must be a boxed int, or the cast throws. The previous tab is kept in _OldTab.
@@ -163,12 +163,11 @@ namespace Diploma.ViewModel
       {
         for (int i = maxCount; i < Dipl.Grades.Count; i++)
         {
-          AddGrade AG    = new AddGrade();
-          AG.MarkId      = Dipl.Grades[i].MarkId;
-          AG.NbHours     = Dipl.Grades[i].NbHours;
-          int nameId     = Dipl.Grades[i].NameId;
-          AG.Name  = _serviceProxy.GetGradeNameById(nameId);
-          AddGrades.Add(AG);
+          AddGrade addGrade = new AddGrade();
+          addGrade.MarkId   = Dipl.Grades[i].MarkId;
+          addGrade.NbHours  = Dipl.Grades[i].NbHours;
+          addGrade.Name     = _serviceProxy.GetGradeNameById(Dipl.Grades[i].NameId);
+          AddGrades.Add(addGrade);
         }
       }
 
@@ -200,19 +199,6 @@ namespace Diploma.ViewModel
     /// </summary>
     private void NewDiplom()
     {
-      DateTime d3  = Dipl.D3;
-      DateTime d6  = Dipl.D6;
-      string f11  = "";
- 
-      string d1    = Dipl.D1;
-      string d5    = Dipl.D5;
-      string d7    = Dipl.D7;
-      string d8    = Dipl.D8;
-      string d9    = Dipl.D9;
-      string f2    = Dipl.F2;
-      string f9    = Dipl.F9;
-      string f10   = Dipl.F10;
-
       #region Расчет деталей
       // The details are copied into lists before Dipl is replaced, because the old record is only
       // reachable through Dipl until then.
@@ -233,39 +219,35 @@ namespace Diploma.ViewModel
         EducationPracticeList.Add(edup);
       }
 
-      List<Internship> PracticeList = new List<Internship>();
+      List<Internship> InternshipList = new List<Internship>();
       foreach (Internship ip in Dipl.Internships)
       {
-        PracticeList.Add(ip);
+        InternshipList.Add(ip);
       }
       #endregion
 
       // Id 0 marks the record as unsaved, so SaveDiplom creates it instead of updating it.
-      Diplom Dd   = new Diplom {D1  = d1,  D3  = d3,  D5   = d5,  D6  = d6,  F11 = f11, D7  = d7,  D8  = d8,  D9  = d9,  F2  = f2,  F9  = f9,  F10 = f10,  Id  = 0 };
-      Dipl        = Dd;
+      Diplom newDipl = new Diplom {D1  = Dipl.D1,  D3  = Dipl.D3,  D5   = Dipl.D5,  D6  = Dipl.D6,  F11 = "", D7  = Dipl.D7,  D8  = Dipl.D8,  D9  = Dipl.D9,  F2  = Dipl.F2,  F9  = Dipl.F9,  F10 = Dipl.F10,  Id  = 0 };
+      Dipl        = newDipl;
 
       #region Инициализация деталей
       foreach (Grade gr in GradeList)
       {
         // New detail objects with Id 0 are added, so the saved record's rows are not shared or
         // changed.
-        Grade G   = new Grade { Id = 0, NameId = gr.NameId, NbHours = gr.NbHours, MarkId = gr.MarkId };
-        Dd.Grades.Add(G);
+        newDipl.Grades.Add(new Grade { Id = 0, NameId = gr.NameId, NbHours = gr.NbHours, MarkId = gr.MarkId });
       }
       foreach (Course co in CourseList)
       {
-        Course Co = new Course { Id = 0, NameId = co.NameId, MarkId = co.MarkId };
-        Dd.Courses.Add(Co);
+        newDipl.Courses.Add(new Course { Id = 0, NameId = co.NameId, MarkId = co.MarkId });
       }
       foreach (EducationPractice edup in EducationPracticeList)
       {
-        EducationPractice Edup = new EducationPractice { Id = 0, Activity = edup.Activity, Fund = edup.Fund, Place = edup.Place };
-        Dd.EducationPractices.Add(Edup);
+        newDipl.EducationPractices.Add(new EducationPractice { Id = 0, Activity = edup.Activity, Fund = edup.Fund, Place = edup.Place });
       }
-      foreach (Internship ip in PracticeList)
+      foreach (Internship ip in InternshipList)
       {
-        Internship Ip = new Internship { Id = 0, Activity = ip.Activity, Fund = ip.Fund, Place = ip.Place };
-        Dd.Internships.Add(Ip);
+        newDipl.Internships.Add(new Internship { Id = 0, Activity = ip.Activity, Fund = ip.Fund, Place = ip.Place });
       }
 
 
@@ -301,9 +283,9 @@ namespace Diploma.ViewModel
     /// </summary>
     private void DeleteCourse(object obj)
     {
-      if ( obj is Course grd && grd.Id != 0 )
+      if ( obj is Course co && co.Id != 0 )
       {
-        _serviceProxy.DeleteCourse(grd);
+        _serviceProxy.DeleteCourse(co);
       }
     }
 
@@ -347,8 +329,8 @@ namespace Diploma.ViewModel
     {
       try
       {
-        Dialog Htm      = new Dialog(typeof(SubHelpViewModel));
-        Htm.ShowDialog();
+        Dialog dialog   = new Dialog(typeof(SubHelpViewModel));
+        dialog.ShowDialog();
       }
       catch (Exception)
       {
@@ -358,8 +340,8 @@ namespace Diploma.ViewModel
     // вызов диалогового окна параметров
     private void Params()  
     {
-      Dialog Htm = new Dialog(typeof(ParamsViewModel));
-      Htm.ShowDialog();
+      Dialog dialog = new Dialog(typeof(ParamsViewModel));
+      dialog.ShowDialog();
     }
 
     /// <summary>
@@ -500,14 +482,9 @@ namespace Diploma.ViewModel
 
       int prev    = pos.prev_Position;
       int current = pos.current_Position;
-      Grade G     = new Grade();
-      var X  = arr[prev];
-
-      G.Id        = X.Id;
-      G.NameId    = X.NameId;
-      var V = arr[current];
-      arr[prev].NameId    = V.NameId;
-      arr[current].NameId = G.NameId;
+      int prevNameId      = arr[prev].NameId;
+      arr[prev].NameId    = arr[current].NameId;
+      arr[current].NameId = prevNameId;
       foreach (Grade gr in arr)
       {
         Dipl.Grades.Add(gr);
@@ -517,7 +494,7 @@ namespace Diploma.ViewModel
     /// A grade name change rebuilds the extra grade list so the displayed names are looked up
     /// again.
     /// </summary>
-    private void ReceveGradeNameInformChange()
+    private void ReceiveGradeNameInformChange()
     {
       if (Dipl != null)
       {
