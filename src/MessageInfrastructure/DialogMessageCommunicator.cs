@@ -8,7 +8,7 @@ namespace Diploma.MessageInfrastructure
     public class DialogMessageCommunicator
     {
             #region Свойства
-            public IDataService Srp { get; set; }
+            public IDataService Proxy { get; set; }
             #endregion
     }
 }

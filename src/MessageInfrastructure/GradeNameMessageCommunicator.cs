@@ -8,7 +8,7 @@ namespace Diploma.MessageInfrastructure
     public class GradeNameMessageCommunicator
     {
         #region Свойства
-        public GradeName Spl { get; set; }
+        public GradeName GradeName { get; set; }
         #endregion
     }
 }

@@ -142,60 +142,60 @@ namespace Diploma.Model
         }
         public ObservableCollection<GradeName> GetGradeNames()
         {
-            ObservableCollection<GradeName> observableSpl = new ObservableCollection<GradeName>();
-            foreach (GradeName spl in context.GradeNames)
+            ObservableCollection<GradeName> observableNames = new ObservableCollection<GradeName>();
+            foreach (GradeName gn in context.GradeNames)
             {
-                observableSpl.Add(spl);
+                observableNames.Add(gn);
             }
-            return observableSpl;
+            return observableNames;
         }
         /// <summary>
         /// Returns an empty string when no name has the id. This scans every grade name.
         /// </summary>
         public string GetGradeNameById(int id)
         {
-            string spl_s = "";
-            foreach (GradeName spl in context.GradeNames)
+            string name = "";
+            foreach (GradeName gn in context.GradeNames)
             {
-                if (id == spl.Id)
+                if (id == gn.Id)
                 {
-                    spl_s = spl.Name;
+                    name = gn.Name;
                     break;
                 }
             }
-            return spl_s;
+            return name;
         }
         /// <summary>
         /// Returns 0 on any save error. Callers treat 0 as "not stored", so the failed name is
         /// taken out of the context again and later saves are not held up by it.
         /// </summary>
-        public int CreateGradeName(GradeName spl)
+        public int CreateGradeName(GradeName gradeName)
         {
             try
             {
-                context.GradeNames.Add(spl);
+                context.GradeNames.Add(gradeName);
                 context.SaveChanges();
-                return spl.Id;
+                return gradeName.Id;
             }
             catch (Exception)
             {
-                context.GradeNames.Remove(spl);
+                context.GradeNames.Remove(gradeName);
                 return 0;
             }
         }
 
         /// <summary>
-        /// Saves all pending changes in the context, not only spl.
+        /// Saves all pending changes in the context, not only gradeName.
         /// </summary>
-        public int UpdateGradeName(GradeName spl)
+        public int UpdateGradeName(GradeName gradeName)
         {
             context.SaveChanges();
-            return spl.Id;
+            return gradeName.Id;
         }
 
-        public int DeleteGradeName(GradeName spl)
+        public int DeleteGradeName(GradeName gradeName)
         {
-            context.GradeNames.Remove(spl);
+            context.GradeNames.Remove(gradeName);
             context.SaveChanges();
 
             return 0;
@@ -205,9 +205,9 @@ namespace Diploma.Model
         public ObservableCollection<CourseName> GetCourseNames()
         {
             ObservableCollection<CourseName> observableCrs = new ObservableCollection<CourseName>();
-            foreach (CourseName spl in context.CourseNames)
+            foreach (CourseName cn in context.CourseNames)
             {
-                observableCrs.Add(spl);
+                observableCrs.Add(cn);
             }
             return observableCrs;
         }
@@ -216,30 +216,30 @@ namespace Diploma.Model
         /// Returns 0 on any save error, as CreateGradeName does, and takes the failed name out of
         /// the context again.
         /// </summary>
-        public int CreateCourseName(CourseName spl)
+        public int CreateCourseName(CourseName courseName)
         {
             try
             {
-                context.CourseNames.Add(spl);
+                context.CourseNames.Add(courseName);
                 context.SaveChanges();
-                return spl.Id;
+                return courseName.Id;
             }
             catch (Exception)
             {
-                context.CourseNames.Remove(spl);
+                context.CourseNames.Remove(courseName);
                 return 0;
             }
         }
 
-        public int UpdateCourseName(CourseName spl)
+        public int UpdateCourseName(CourseName courseName)
         {
             context.SaveChanges();
-            return spl.Id;
+            return courseName.Id;
         }
 
-        public int DeleteCourseName(CourseName spl)
+        public int DeleteCourseName(CourseName courseName)
         {
-            context.CourseNames.Remove(spl);
+            context.CourseNames.Remove(courseName);
             context.SaveChanges();
 
             return 0;

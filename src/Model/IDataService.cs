@@ -17,14 +17,14 @@ namespace Diploma.Model
         int DeleteDiplom(Diplom dpl);
 
         ObservableCollection<GradeName> GetGradeNames();
-        int CreateGradeName(GradeName spl);
-        int UpdateGradeName(GradeName spl);
-        int DeleteGradeName(GradeName spl);
+        int CreateGradeName(GradeName gradeName);
+        int UpdateGradeName(GradeName gradeName);
+        int DeleteGradeName(GradeName gradeName);
 
         ObservableCollection<CourseName> GetCourseNames();
-        int CreateCourseName(CourseName spl);
-        int UpdateCourseName(CourseName spl);
-        int DeleteCourseName(CourseName spl);
+        int CreateCourseName(CourseName courseName);
+        int UpdateCourseName(CourseName courseName);
+        int DeleteCourseName(CourseName courseName);
 
         /// <summary>
         /// Child rows are deleted individually, separately from saving the diploma.

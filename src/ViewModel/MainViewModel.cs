@@ -435,7 +435,7 @@ namespace Diploma.ViewModel
     {
       if (_serviceProxy != null)
       {
-        Messenger.Default.Send(new MessageInfrastructure.DialogMessageCommunicator { Srp = _serviceProxy });
+        Messenger.Default.Send(new MessageInfrastructure.DialogMessageCommunicator { Proxy = _serviceProxy });
       }
     }
     #endregion

@@ -88,7 +88,7 @@ namespace Diploma.ViewModel
         /// These are set when a name list or MaxGradesTable changes. OK then broadcasts a change
         /// notice for each one that is set.
         /// </summary>
-        private bool ChangCourseName, ChangGradeName;
+        private bool ChangeCourseName, ChangeGradeName;
 
         public ICommand OK { get; private set; }
         public ICommand Cancel { get; private set; }
@@ -116,8 +116,8 @@ namespace Diploma.ViewModel
         {
             _settings.Save();
 
-            if (ChangGradeName) SendGradeNameInformChange(true);
-            if (ChangCourseName) SendCourseNameInformChange(true);
+            if (ChangeGradeName) SendGradeNameInformChange(true);
+            if (ChangeCourseName) SendCourseNameInformChange(true);
 
             Messenger.Default.Send(new SimpleMessage { Type = SimpleMessage.MessageType.SwitchToMain });
         }
@@ -168,7 +168,7 @@ namespace Diploma.ViewModel
             if (grs.Id != 0) GradeNames.Add(GradeNameObj);
 
             NewGradeNameString = null;
-            ChangGradeName = true;            
+            ChangeGradeName = true;            
         }
 
 
@@ -194,7 +194,7 @@ namespace Diploma.ViewModel
             if (crs.Id != 0) CourseNames.Add(CourseNameObj);
 
             NewCourseNameString = null;
-            ChangCourseName = true;
+            ChangeCourseName = true;
         }
 
 
@@ -218,7 +218,7 @@ namespace Diploma.ViewModel
 
             CourseNames.Remove(CourseNameObj);
             NewCourseName();
-            ChangCourseName = true;
+            ChangeCourseName = true;
         }
         /// <summary>
         /// Delete is allowed only for an entry that is already stored, meaning its Id is not 0.
@@ -241,7 +241,7 @@ namespace Diploma.ViewModel
 
             GradeNames.Remove(GradeNameObj);
             NewGradeName();
-            ChangGradeName = true;
+            ChangeGradeName = true;
         }
         private bool CanDeleteGradeName(GradeName obj)
         {
@@ -581,17 +581,17 @@ namespace Diploma.ViewModel
                 else
                 {
                     _settings.MaxGradesTable = value;
-                    ChangGradeName = true;
+                    ChangeGradeName = true;
                     RaisePropertyChanged("MaxGradesTable");
                 }
             }
         }
 
-        private void SendGradeName(GradeName spl)
+        private void SendGradeName(GradeName gradeName)
         {
-            if (spl != null)
+            if (gradeName != null)
             {
-                Messenger.Default.Send(new GradeNameMessageCommunicator { Spl = spl });
+                Messenger.Default.Send(new GradeNameMessageCommunicator { GradeName = gradeName });
             }
         }
 
@@ -638,7 +638,7 @@ namespace Diploma.ViewModel
         {
             Messenger.Default.Register<DialogMessageCommunicator>(
                 this,
-                dpl => { Proxy = dpl.Srp; });
+                msg => { Proxy = msg.Proxy; });
         }
 
         /// <summary>
@@ -651,7 +651,7 @@ namespace Diploma.ViewModel
             {
                 Messenger.Default.Register<GradeNameMessageCommunicator>(
                 this,
-                spl => { GradeNameObj = spl.Spl; });
+                msg => { GradeNameObj = msg.GradeName; });
             }
         }
 
@@ -661,7 +661,7 @@ namespace Diploma.ViewModel
             {
                 Messenger.Default.Register<CourseNameMessageCommunicator>(
                 this,
-                spl => { CourseNameObj = spl.Crs; });
+                msg => { CourseNameObj = msg.Crs; });
             }
         }
 
@@ -699,8 +699,8 @@ namespace Diploma.ViewModel
             TTFnames.Add(new FontFamily("Times New Roman"));
             TTFnames.Add(new FontFamily("Arial"));
             TTFnames.Add(new FontFamily("Courier New"));
-            ChangGradeName = false;
-            ChangCourseName = false;
+            ChangeGradeName = false;
+            ChangeCourseName = false;
 
             // A DataService is created here and is replaced if a DialogMessageCommunicator
             // arrives.
