@@ -4,7 +4,7 @@ namespace Diploma.Migrations
 	using System.Data.Entity;
 	using System.Data.Entity.Migrations;
 
-	internal sealed class Configuration : DbMigrationsConfiguration<Diploma.Model.DiplomContext>
+	internal sealed class Configuration : DbMigrationsConfiguration<DiplomContext>
 	{
 		public Configuration()
 		{
@@ -16,7 +16,7 @@ namespace Diploma.Migrations
 		/// <summary>
 		/// Left empty so no rows are inserted when the database is created or updated.
 		/// </summary>
-		protected override void Seed(Diploma.Model.DiplomContext context)
+		protected override void Seed(DiplomContext context)
 		{
 		}
 	}

@@ -1,4 +1,3 @@
-using Diploma.Model;
 using System.Data.Entity;
 
 namespace Diploma.Model
@@ -48,7 +47,7 @@ namespace Diploma.Model
 
         #region SQL create table
         private class BlankContextInitializer:
-          System.Data.Entity.CreateDatabaseIfNotExists<DiplomContext> 
+          CreateDatabaseIfNotExists<DiplomContext> 
         {
             /// <summary>
             /// Runs on every context start-up. The CREATE TABLE IF NOT EXISTS statements make the

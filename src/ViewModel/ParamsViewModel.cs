@@ -31,32 +31,32 @@ namespace Diploma.ViewModel
         /// Each instance gets its own settings object from the builder. Edits stay in it until
         /// OkExecute calls Save.
         /// </summary>
-        private readonly Diploma.Model.ISettingsModel _settings = Diploma.Model.SettingsModelBuilder.GetNewSettings();
+        private readonly ISettingsModel _settings = SettingsModelBuilder.GetNewSettings();
 
-        private ObservableCollection<Diploma.Model.CourseName> _CourseNames;
-        public ObservableCollection<Diploma.Model.CourseName> CourseNames
+        private ObservableCollection<CourseName> _CourseNames;
+        public ObservableCollection<CourseName> CourseNames
         {
             get { return _CourseNames; }
             set { _CourseNames = value; RaisePropertyChanged("CourseNames"); }
         }
 
-        private Diploma.Model.CourseName _CourseNameObj;
-        public Diploma.Model.CourseName CourseNameObj
+        private CourseName _CourseNameObj;
+        public CourseName CourseNameObj
         {
             get { return _CourseNameObj; }
             set { _CourseNameObj = value; RaisePropertyChanged("CourseNameObj"); }
         }
 
-        private ObservableCollection<Diploma.Model.GradeName> _GradeNames;
-        public ObservableCollection<Diploma.Model.GradeName> GradeNames
+        private ObservableCollection<GradeName> _GradeNames;
+        public ObservableCollection<GradeName> GradeNames
         {
             get { return _GradeNames; }
             set { _GradeNames = value; RaisePropertyChanged("GradeNames"); }
         }
 
 
-        private Diploma.Model.GradeName _GradeNameObj;
-        public Diploma.Model.GradeName GradeNameObj
+        private GradeName _GradeNameObj;
+        public GradeName GradeNameObj
         {
             get { return _GradeNameObj; }
             set { _GradeNameObj = value; RaisePropertyChanged("GradeNameObj"); }
@@ -620,7 +620,7 @@ namespace Diploma.ViewModel
             using (new WpfWaitCursor())
             {
                 GradeNames.Clear();
-                foreach (Diploma.Model.GradeName rw in Proxy.GetGradeNames())
+                foreach (GradeName rw in Proxy.GetGradeNames())
                 {
                     GradeNames.Add(rw);
                 }
@@ -679,7 +679,7 @@ namespace Diploma.ViewModel
             using (new WpfWaitCursor())
             {
                 CourseNames.Clear();
-                foreach (Diploma.Model.CourseName rw in Proxy.GetCourseNames())
+                foreach (CourseName rw in Proxy.GetCourseNames())
                 {
                     CourseNames.Add(rw);
                 }
@@ -710,8 +710,8 @@ namespace Diploma.ViewModel
             // The name is kept for this view model alone.
             this.SetName("Параметры");
 
-            GradeNames = new ObservableCollection<Diploma.Model.GradeName>();
-            CourseNames = new ObservableCollection<Diploma.Model.CourseName>();
+            GradeNames = new ObservableCollection<GradeName>();
+            CourseNames = new ObservableCollection<CourseName>();
             NewGradeName();
             NewCourseName();
 
@@ -720,14 +720,14 @@ namespace Diploma.ViewModel
 
             AddGradeNameCommand = new RelayCommand(AddGradeName, CanAddGradeName);
             ReadGradeNamesCommand = new RelayCommand(GetGradeNames);
-            DeleteGradeNameCommand = new RelayCommand<Diploma.Model.GradeName>(DeleteGradeName, CanDeleteGradeName);
-            SendGradeNameCommand = new RelayCommand<Diploma.Model.GradeName>(SendGradeName);
+            DeleteGradeNameCommand = new RelayCommand<GradeName>(DeleteGradeName, CanDeleteGradeName);
+            SendGradeNameCommand = new RelayCommand<GradeName>(SendGradeName);
             SendGradeNameInformCommand = new RelayCommand<bool>(SendGradeNameInformChange);
 
             AddCourseNameCommand = new RelayCommand(AddCourseName, CanAddCourseName);
             ReadCourseNamesCommand = new RelayCommand(GetCourseNames);
-            DeleteCourseNameCommand = new RelayCommand<Diploma.Model.CourseName>(DeleteCourseName, CanDeleteCourseName);
-            SendCourseNameCommand = new RelayCommand<Diploma.Model.CourseName>(SendCourseName);
+            DeleteCourseNameCommand = new RelayCommand<CourseName>(DeleteCourseName, CanDeleteCourseName);
+            SendCourseNameCommand = new RelayCommand<CourseName>(SendCourseName);
             
             ReceiveGradeName();
             ReceiveCourseName();
