@@ -414,8 +414,8 @@ namespace Diploma.ViewModel
     private void SearchDiplom()
     {
       Diploms.Clear();
-      string fio = DiplomFio ?? "";
-      var result = _serviceProxy.GetDiploms().Where(e => e.D4 != null && e.D4.StartsWith(fio));
+      string prefix = DiplomFio ?? "";
+      var result = _serviceProxy.GetDiploms().Where(e => e.D4 != null && e.D4.StartsWith(prefix));
       foreach (var a in result)
       {
         Diploms.Add(a);
